@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DontDestroyThis : MonoBehaviour
+{
+    private void Start()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu]
+public class EffectsCurves : ScriptableObject
+{
+    public AnimationCurve EffectCurve;
+}

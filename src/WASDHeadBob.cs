@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class WASDHeadBob : MonoBehaviour
+{
+    [Help("How high is the camera compared to the body", MessageType.Info)]
+    public float cameraOffset;
+    float timer;
+    WASDPlayerProfile profile;
+
+    void Start()
+    {
+        profile = GetComponentInParent<WASDPlayerController>().profile;
+        timer = 0;
+    }
+
+    public void DoBob()
+    {
+        timer += (profile.headBobSpeed * Time.deltaTime);
+        if (timer >= 1)
+        {
+            timer = 0;
+        }
+        transform.position = new Vector3(transform.position.x, transform.parent.position.y + cameraOffset + (profile.headbobCurve.Evaluate(timer) / profile.headbobForce), transform.position.z);
+    }
+
+    public void ResetHead()
+    {
+        transform.position = Vector3.Lerp(transform.position, new Vector3(transform.position.x, transform.parent.position.y + cameraOffset, transform.position.z), 5 * Time.deltaTime);
+        timer = 0;
+    }
+}

@@ -1,0 +1,206 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using FMOD.Studio;
+
+[RequireComponent(typeof(WASDMovementMotor))]
+public class WASDPlayerController : MonoBehaviour
+{
+    public WASDPlayerProfile profile;
+    [Tooltip("The players camera to be able to access the looking scripts")] public Camera playerCamera;
+
+    public Vector3 slideCameraOffset;
+    public float slideHeight;
+
+    public Vector3 crouchCameraOffset;
+    public float crouchHeight;
+
+    public GameObject head;
+
+    [Space]
+    [Help("LeanTween stuff for crouching/sliding", MessageType.Info)]
+    public GameObject _head;
+    [HideInInspector] public Vector3 newPos;
+    public LeanTweenType tweenType;
+    public float maxTweenTime;
+    [Tooltip("The distance to use the max tween time")] public float maxTweenDistance;
+
+    [Space]
+    Vector3 originalCameraPos;
+    WASDMovementMotor movementMotor;
+    WASDMouseLook mouseLook;
+    WASDHeadBob headBob;
+    Rigidbody rb;
+
+    Vector3 moveHorizontal;
+    Vector3 moveVertical;
+    Vector3 moveDir;
+    bool running;
+    bool sliding;
+    bool crouching;
+    bool doHeadBob;
+    bool safeToUnCrouch;
+
+    CapsuleCollider capsuleCollider;
+    float capsuleHeight;
+
+    LTDescr prevCrouchTween;
+
+    void Start()
+    {
+        movementMotor = GetComponent<WASDMovementMotor>();
+        mouseLook = playerCamera.GetComponent<WASDMouseLook>();
+        headBob = head.GetComponent<WASDHeadBob>();
+        originalCameraPos = playerCamera.transform.localPosition;
+        capsuleCollider = GetComponent<CapsuleCollider>();
+        capsuleHeight = capsuleCollider.height;
+        rb = GetComponent<Rigidbody>();
+    }
+
+    private void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.F1))
+        {
+            SceneManager.LoadScene(0);
+        }
+
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            Cursor.lockState = CursorLockMode.None;
+            Cursor.visible = true;
+        }
+
+        mouseLook.Look(profile);
+
+        moveHorizontal = transform.forward * Input.GetAxisRaw("KeyboardVer");
+        moveVertical = transform.right * Input.GetAxisRaw("KeyboardHor");
+        moveDir = (moveHorizontal + moveVertical).normalized;
+
+        CheckRun();
+        CheckJump();
+        CheckSlide();
+        CheckCrouch();
+        CheckHeadBob();
+
+        movementMotor.Move(moveDir, running, sliding, doHeadBob, crouching);
+    }
+
+    void CheckRun()
+    {
+        if (profile.toggleRun)
+        {
+            if (moveDir == Vector3.zero)
+            {
+                running = false;
+                return;
+            }
+
+            if (Input.GetKeyDown(profile.runKey))
+            {
+                running = !running;
+            }
+        }
+        else
+        {
+            running = Input.GetKey(profile.runKey);
+        }
+    }
+    void CheckJump()
+    {
+        if (profile.allowJump && Input.GetKeyDown(profile.jumpKey) && movementMotor != null)
+        {
+            movementMotor.Jump();
+        }
+    }
+    void CheckSlide()
+    {
+        if (Input.GetKey(profile.slideKey) && profile.onlySlideWhenRunning && running && !crouching)
+        {
+            sliding = true;
+            ChangeHeight(slideCameraOffset, slideHeight);
+        }
+        else
+        {
+            if (!crouching)
+            {
+                sliding = false;
+                ChangeHeight(originalCameraPos, capsuleHeight);
+            }
+        }
+    }
+    void CheckCrouch()
+    {
+        if (Input.GetKey(profile.crouchKey))
+        {
+            if (!running)
+            {
+                if (!crouching)
+                {
+                    crouching = true;
+                    ChangeHeight(crouchCameraOffset, crouchHeight);
+                }
+            }
+        }
+        else
+        {
+            if (crouching)
+            {
+                safeToUnCrouch = false;
+                if (Physics.Raycast(transform.position, Vector3.up, out RaycastHit hit, 4f))
+                {
+                    if (hit.distance > capsuleHeight + 0.1f)
+                    {
+                        safeToUnCrouch = true;
+                        Debug.Log("Un-crouching");
+                    }
+                    else
+                    {
+                        safeToUnCrouch = false;
+                        Debug.Log("Cant un-crouch");
+                    }
+                } else
+                {
+                    safeToUnCrouch = true;
+                }
+
+                if (safeToUnCrouch)
+                {
+                    crouching = false;
+                    ChangeHeight(originalCameraPos, capsuleHeight);
+                }
+            }
+        }
+    }
+
+    void CheckHeadBob()
+    {
+        doHeadBob = (profile.useHeadBob && moveDir != Vector3.zero && rb.velocity.magnitude > profile.minVelToDoHeadBob);
+    }
+
+    void ChangeHeight(Vector3 camHeight, float colliderHeight)
+    {
+        if (colliderHeight == capsuleCollider.height) return;
+        
+        // calculate the delta in the height of the capsule collider
+        var diff = colliderHeight - capsuleCollider.height;
+        diff /= 2;
+
+        var localDiff = camHeight - originalCameraPos;
+        localDiff /= 2;
+        newPos = localDiff;
+
+        // keep the head at its old position while the body moves
+        var p = _head.transform.position;
+        transform.position = new Vector3(transform.position.x, transform.position.y + diff, transform.position.z);
+        _head.transform.position = p;
+
+        capsuleCollider.height = colliderHeight;
+
+        float tweenDist = Mathf.Abs(localDiff.y) / (maxTweenDistance / maxTweenTime);
+        
+        if (prevCrouchTween != null)
+        {
+            LeanTween.cancel(prevCrouchTween.id);
+        }
+        prevCrouchTween = LeanTween.moveLocalY(_head.gameObject, localDiff.y, tweenDist).setEase(tweenType);
+    }
+}
