@@ -5,14 +5,11 @@ public class HeadBob : MonoBehaviour
     [Help("How high is the camera compared to the body", MessageType.Info)]
     public float cameraOffset ;
     float timer;
-    WASDPlayerProfile profile;
+    PlayerProfile profile;
     // Start is called before the first frame update
     void Start()
     {
-        if (profile && profile.useHeadBob)
-        {
-            profile = GetComponentInParent<WASDPlayerController>().profile;
-        }
+        profile = GetComponentInParent<PlayerController>().profile;
         timer = 0;
     }
 

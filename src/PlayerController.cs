@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-[RequireComponent(typeof(MovementMotor))]
+[RequireComponent(typeof(WASDMovementMotor))]
 public class PlayerController : MonoBehaviour {
 
     public PlayerProfile profile;
@@ -30,8 +30,8 @@ public class PlayerController : MonoBehaviour {
 
     [Space]
     Vector3 originalCameraPos;
-    MovementMotor movementMotor;
-    MouseLook mouseLook;
+    WASDMovementMotor movementMotor;
+    WASDMouseLook mouseLook;
     HeadBob headBob;
     Rigidbody rb;
     Vector3 moveHorizontal, moveVertical;
@@ -49,8 +49,8 @@ public class PlayerController : MonoBehaviour {
     LTDescr prevCrouchTween;
 
     void Start() {
-        movementMotor = GetComponent<MovementMotor>();
-        mouseLook = playerCamera.GetComponent<MouseLook>();
+        movementMotor = GetComponent<WASDMovementMotor>();
+        mouseLook = playerCamera.GetComponent<WASDMouseLook>();
         headBob = head.GetComponent<HeadBob>();
         originalCameraPos = playerCamera.transform.localPosition;
         capsuleCollider = GetComponent<CapsuleCollider>();
@@ -80,6 +80,10 @@ public class PlayerController : MonoBehaviour {
         CheckSlide();
         CheckCrouch();
         CheckHeadBob();
+        if (doHeadBob)
+            headBob.DoBob();
+        else
+            headBob.ResetHead();
 
         movementMotor.Move(moveDir, running, sliding, doHeadBob, crouching);
     }

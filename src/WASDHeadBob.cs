@@ -5,7 +5,7 @@ public class WASDHeadBob : MonoBehaviour
     [Help("How high is the camera compared to the body", MessageType.Info)]
     public float cameraOffset;
     float timer;
-    WASDPlayerProfile profile;
+    PlayerProfile profile;
 
     void Start()
     {

@@ -32,7 +32,7 @@ public class WASDMouseLook : MonoBehaviour
     /// <summary>
     /// Performs the mouselook activity.
     /// </summary>
-    public void Look(WASDPlayerProfile profile)
+    public void Look(PlayerProfile profile)
     {
         Quaternion targetOrientation = Quaternion.Euler(targetDirection);
         Quaternion targetCharacterOrientation = Quaternion.Euler(targetCharacterDirection);

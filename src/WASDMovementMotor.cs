@@ -4,7 +4,7 @@ using UnityEngine;
 [DefaultExecutionOrder(-10)]
 public class WASDMovementMotor : MonoBehaviour
 {
-    WASDPlayerProfile profile;
+    PlayerProfile profile;
 
     public GameObject head;
 
@@ -30,7 +30,7 @@ public class WASDMovementMotor : MonoBehaviour
         rb = GetComponent<Rigidbody>();
         capCollider = GetComponent<CapsuleCollider>();
         headBob = head.GetComponent<WASDHeadBob>();
-        profile = GetComponent<WASDPlayerController>().profile;
+        profile = GetComponent<WASDPlayerController>() ? GetComponent<WASDPlayerController>().profile : GetComponent<PlayerController>().profile;
     }
 
     private void Update()

@@ -5,7 +5,7 @@ using FMOD.Studio;
 [RequireComponent(typeof(WASDMovementMotor))]
 public class WASDPlayerController : MonoBehaviour
 {
-    public WASDPlayerProfile profile;
+    public PlayerProfile profile;
     [Tooltip("The players camera to be able to access the looking scripts")] public Camera playerCamera;
 
     public Vector3 slideCameraOffset;
@@ -80,6 +80,14 @@ public class WASDPlayerController : MonoBehaviour
         CheckSlide();
         CheckCrouch();
         CheckHeadBob();
+        if (doHeadBob)
+        {
+            headBob.DoBob();
+        }
+        else
+        {
+            headBob.ResetHead();
+        }
 
         movementMotor.Move(moveDir, running, sliding, doHeadBob, crouching);
     }
