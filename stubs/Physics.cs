@@ -157,12 +157,20 @@ namespace UnityEngine
                     if (!Enumerable.Range(0, 3).All(k => Overlap(a, b, k) > (trigger ? 0 : -0.01f))) continue;
                     (trigger ? nowTriggers : nowContacts).Add(pair);
                     if (trigger && !triggers.Contains(pair)) SendBoth(pair, "OnTriggerEnter", c => c);
-                    if (!trigger) SendBoth(pair, contacts.Contains(pair) ? "OnCollisionStay" : "OnCollisionEnter", c => new Collision { collider = c });
+                    bool stay = contacts.Contains(pair);
+                    if (!trigger && !(stay && Asleep(a) && Asleep(b))) SendBoth(pair, stay ? "OnCollisionStay" : "OnCollisionEnter", c => new Collision { collider = c });
                 }
             foreach (Tuple<Collider, Collider> gone in contacts.Where(p => !nowContacts.Contains(p) && p.Item1 && p.Item2))
                 SendBoth(gone, "OnCollisionExit", c => new Collision { collider = c });
             triggers = nowTriggers;
             contacts = nowContacts;
+        }
+
+        // A body at rest sleeps, and a sleeping body gets no OnCollisionStay, as in Unity.
+        static bool Asleep(Collider c)
+        {
+            Rigidbody rb = c.GetComponent<Rigidbody>();
+            return !rb || rb.velocity == Vector3.zero;
         }
 
         static void SendBoth(Tuple<Collider, Collider> pair, string message, Func<Collider, object> about)
