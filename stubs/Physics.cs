@@ -42,7 +42,7 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1;
+        public float mass = 1, drag;
         public bool useGravity = true, isKinematic;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
@@ -120,7 +120,7 @@ namespace UnityEngine
 
         static List<Collider> Live()
         {
-            return Engine.objects.Where(go => go && go.activeInHierarchy).SelectMany(go => go.components.OfType<Collider>()).Where(c => c.enabled).ToList();
+            return Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToList();
         }
 
         // One step a frame: move the rigidbodies, push them out of solid colliders, then send the messages.
@@ -130,6 +130,7 @@ namespace UnityEngine
             foreach (Rigidbody rb in live.Select(c => c.GetComponent<Rigidbody>()).Where(r => r && !r.isKinematic).Distinct().ToList())
             {
                 if (rb.useGravity) rb.velocity += gravity * Time.deltaTime;
+                rb.velocity *= Math.Max(0, 1 - rb.drag * Time.deltaTime);
                 rb.transform.position += rb.velocity * Time.deltaTime;
                 foreach (Collider own in live.Where(c => c.gameObject == rb.gameObject && !c.isTrigger))
                     foreach (Collider other in live.Where(c => c.gameObject != rb.gameObject && !c.isTrigger))

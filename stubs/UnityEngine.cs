@@ -25,13 +25,12 @@ namespace UnityEngine
         public static void Destroy(Object obj) { Engine.Destroy(obj); }
         public static void DontDestroyOnLoad(Object target) { ((target as Component)?.gameObject ?? (GameObject)target).transform.root.gameObject.dontDestroy = true; }
 
-        public static T FindObjectOfType<T>() where T : Object
+        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
         {
-            foreach (GameObject go in Engine.objects.ToArray())
-                if (go && go.activeInHierarchy)
-                    foreach (Component c in go.components)
-                        if (c is T found) return found;
-            return Engine.assets.OfType<T>().FirstOrDefault();
+            return Engine.objects.Where(go => go && go.activeInHierarchy).SelectMany(go => go.components).OfType<T>()
+                .Concat(Engine.assets.OfType<T>()).ToArray();
         }
     }
 
@@ -39,7 +38,8 @@ namespace UnityEngine
     {
         public string tag = "Untagged";
         public int layer;
-        internal bool activeSelf = true, dontDestroy;
+        internal bool dontDestroy;
+        public bool activeSelf { get; private set; } = true;
         internal readonly List<Component> components = new List<Component>();
         public Transform transform { get; }
         public GameObject gameObject { get { return this; } }

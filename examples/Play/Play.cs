@@ -82,7 +82,7 @@ public static class Play
         profile.crouchKey = profile.slideKey = KeyCode.LeftControl; profile.crouchModifier = 0.5f; profile.slideModifier = 1.5f;
         profile.jumpKey = KeyCode.Space; profile.jumpForce = 5; profile.groundCheckDistance = 0.1f; profile.jumpGraceFrames = 2;
         profile.headbobCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
-        profile.minVelToDoHeadBob = 0.5f; profile.headbobForce = 10; profile.headBobSpeed = 2;
+        profile.minVelToDoHeadBob = 0.5f; profile.headbobForce = 4; profile.headBobSpeed = 2;
 
         volumeCurve = ScriptableObject.CreateInstance<EffectsCurves>();
         volumeCurve.EffectCurve = AnimationCurve.Linear(0, 0, 1, 1);
@@ -267,7 +267,7 @@ public static class Play
     static void Creature(string name, Vector3 position, RandomMovement.CanYouHop hop)
     {
         GameObject creature = Box(name, position, Vector3.one, false);
-        creature.AddComponent<Rigidbody>();
+        creature.AddComponent<Rigidbody>().drag = 2;
         RandomMovement movement = creature.AddComponent<RandomMovement>();
         movement.HopMuch = hop;
         movement.PlayerDetectionRadius = 3;
