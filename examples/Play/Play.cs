@@ -37,7 +37,6 @@ public static class Play
     public static string Run(string line)
     {
         string[] w = line.Trim().Split(' ');
-        PreferencesManager pref = UnityEngine.Object.FindObjectOfType<PreferencesManager>();
         switch (w[0])
         {
             case "hold":
@@ -50,13 +49,21 @@ public static class Play
             case "mouse": Engine.MoveMouse(Number(w[1]), Number(w[2])); Engine.Frame(); break;
             case "scroll": Engine.Scroll(Number(w[1])); Engine.Frame(); break;
             case "wait": Engine.Frames(int.Parse(w[1])); break;
-            case "volume": pref.volumeSlider.value = Number(w[1]); pref.AdjustThing("volume"); Engine.Frame(); break;
-            case "fov": pref.fovSlider.value = Number(w[1]); pref.AdjustThing("fov"); Engine.Frame(); break;
-            case "wasd": pref.wasdToggle.isOn = !pref.wasdToggle.isOn; pref.ToggleAnything("wasd"); Engine.Frame(); break;
-            case "save": UnityEngine.Object.FindObjectOfType<SerializationManager>().UpdateAudioConfigList(); Engine.Frame(); break;
+            case "volume": Click(pref => { pref.volumeSlider.value = Number(w[1]); pref.AdjustThing("volume"); }); break;
+            case "fov": Click(pref => { pref.fovSlider.value = Number(w[1]); pref.AdjustThing("fov"); }); break;
+            case "wasd": Click(pref => { pref.wasdToggle.isOn = !pref.wasdToggle.isOn; pref.ToggleAnything("wasd"); }); break;
+            case "save": Click(pref => pref.GetComponent<SerializationManager>().UpdateAudioConfigList()); break;
             default: return "unknown command: " + line;
         }
         return Status();
+    }
+
+    // A control of the menu, used within a frame of the scene as it stands.
+    static void Click(Action<PreferencesManager> use)
+    {
+        Engine.Frame();
+        use(UnityEngine.Object.FindObjectOfType<PreferencesManager>());
+        Engine.Frame();
     }
 
     static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
@@ -95,6 +102,11 @@ public static class Play
         foreach (MeshFilter mesh in palette.meshes) { mesh.sharedMesh = new Mesh(); UnityEngine.Object.DontDestroyOnLoad(mesh.gameObject); mesh.gameObject.SetActive(false); }
         palette.materials = materials.Take(3).ToArray();
         palette.profiles = profiles;
+
+        // The music plays on from scene to scene, so that the tracks made in a biome can be saved in the menu.
+        GameObject music = Make("Music", Vector3.zero);
+        music.AddComponent<SoundEngineAdapter>().MusicEmitter = music.AddComponent<StudioEventEmitter>();
+        UnityEngine.Object.DontDestroyOnLoad(music);
 
         Engine.RegisterScene(0, "!Menu", BuildHub);
         Engine.RegisterScene(1, "Biome", BuildBiome);
@@ -188,7 +200,7 @@ public static class Play
     }
 
     // The managers and the menu, in every scene: the save file, the preferences and their controls,
-    // the saved-track crystals, the music and its effects, the menu cube.
+    // the saved-track crystals, the music's effects, the menu cube.
     static void Managers(GameObject mouseRig, GameObject wasdRig)
     {
         GameObject managers = Make("Managers", Vector3.zero);
@@ -213,8 +225,6 @@ public static class Play
         pref.nextMusic = Make("Next crystal", Vector3.zero, managers.transform);
         foreach (GameObject crystal in new[] { pref.selectedMusic, pref.prevMusic, pref.nextMusic }) crystal.AddComponent<Image>();
 
-        GameObject music = Make("Music", Vector3.zero);
-        music.AddComponent<SoundEngineAdapter>().MusicEmitter = music.AddComponent<StudioEventEmitter>();
         GameObject fx = Make("Effects", Vector3.zero);
         EffectsEngineAdapter effects = fx.AddComponent<EffectsEngineAdapter>();
         effects.EffectsEngineEmitter = fx.AddComponent<StudioEventEmitter>();
