@@ -3,7 +3,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum LeanTweenType { notUsed, linear, easeOutQuad, easeInOutQuad }
+public enum LeanTweenType { notUsed, easeOutQuad }
 
 public class LTDescr
 {

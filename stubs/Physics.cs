@@ -43,7 +43,6 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public float mass = 1, drag;
-        public bool useGravity = true, isKinematic;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
@@ -127,9 +126,9 @@ namespace UnityEngine
         internal static void Step()
         {
             List<Collider> live = Live();
-            foreach (Rigidbody rb in live.Select(c => c.GetComponent<Rigidbody>()).Where(r => r && !r.isKinematic).Distinct().ToList())
+            foreach (Rigidbody rb in live.Select(c => c.GetComponent<Rigidbody>()).Where(r => r).Distinct().ToList())
             {
-                if (rb.useGravity) rb.velocity += gravity * Time.deltaTime;
+                rb.velocity += gravity * Time.deltaTime;
                 rb.velocity *= Math.Max(0, 1 - rb.drag * Time.deltaTime);
                 rb.transform.position += rb.velocity * Time.deltaTime;
                 foreach (Collider own in live.Where(c => c.gameObject == rb.gameObject && !c.isTrigger))

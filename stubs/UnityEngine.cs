@@ -227,7 +227,7 @@ namespace UnityEngine
         static float Pair(KeyCode plus, KeyCode minus) { return (GetKey(plus) ? 1 : 0) - (GetKey(minus) ? 1 : 0); }
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
     public static class Cursor
     {
         public static CursorLockMode lockState;
@@ -259,7 +259,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogError(object message, Object context) { Log(message); }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
