@@ -42,11 +42,11 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1, drag;
+        public float drag;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            velocity += force / mass * (mode == ForceMode.Force ? Time.deltaTime : 1);
+            velocity += force * (mode == ForceMode.Force ? Time.deltaTime : 1);
         }
     }
 
@@ -63,7 +63,7 @@ namespace UnityEngine
         public GameObject gameObject { get { return collider.gameObject; } }
     }
 
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
+    public enum QueryTriggerInteraction { UseGlobal, Ignore }
 
     public static class Physics
     {
@@ -82,8 +82,7 @@ namespace UnityEngine
             int layerMask, QueryTriggerInteraction queryTriggerInteraction)
         {
             hitInfo = new RaycastHit { distance = float.PositiveInfinity };
-            bool hitTriggers = queryTriggerInteraction == QueryTriggerInteraction.Collide
-                || (queryTriggerInteraction == QueryTriggerInteraction.UseGlobal && queriesHitTriggers);
+            bool hitTriggers = queryTriggerInteraction == QueryTriggerInteraction.UseGlobal && queriesHitTriggers;
             Vector3 dir = direction.normalized, grow = new Vector3(radius, radius, radius);
             foreach (Collider c in Live())
             {
