@@ -31,7 +31,7 @@ public class MeltingShaderShift : MonoBehaviour
     {
         foreach (Material MRef in MeltingShaderList)
         {
-            int RandTextureIndex = UnityEngine.Random.Range(0, TextureList.Count - 1);
+            int RandTextureIndex = UnityEngine.Random.Range(0, TextureList.Count);
             MRef.SetTexture(TransitionTextureRef, TextureList[RandTextureIndex]);
         }
         ChangeTexture = true;
@@ -39,7 +39,7 @@ public class MeltingShaderShift : MonoBehaviour
     void Update()
 
     {
-        int RandTextureIndex = UnityEngine.Random.Range(0, TextureList.Count - 1);
+        int RandTextureIndex = UnityEngine.Random.Range(0, TextureList.Count);
         TextureRef = TextureList[RandTextureIndex];
       
         if (ChangeTexture)

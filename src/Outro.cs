@@ -29,8 +29,9 @@ public class Outro : MonoBehaviour
             }
 
         }
-        if (PPV.weight >= 0.95f)
+        if (CountDown && PPV.weight >= 0.95f)
         {
+            CountDown = false;
             Events.Leave.Invoke();
         }
     }

@@ -108,7 +108,7 @@ public class PlayerController : MonoBehaviour {
     }
 
     void CheckSlide() {
-        if (Input.GetKey(profile.slideKey) && profile.onlySlideWhenRunning && running && !crouching) {
+        if (Input.GetKey(profile.slideKey) && (!profile.onlySlideWhenRunning || running) && !crouching) {
             sliding = true;
             ChangeHeight(slideCameraOffset, slideHeight);
         }

@@ -34,14 +34,14 @@ public class RainingShaderShift : MonoBehaviour
     {
         foreach (Material cRef in RainingShaderList)
         {
-            int RandTextureIndex = UnityEngine.Random.Range(0, TextureList.Count - 1);
+            int RandTextureIndex = UnityEngine.Random.Range(0, TextureList.Count);
             cRef.SetTexture(TransitionTextureRef, TextureList[RandTextureIndex]);
         }
         ChangeTexture = true;
     }
     void Update()
     {
-        int RandTextureIndex = UnityEngine.Random.Range(0, TextureList.Count - 1);
+        int RandTextureIndex = UnityEngine.Random.Range(0, TextureList.Count);
         TextureRef = TextureList[RandTextureIndex];
         if (ChangeTexture)
         {

@@ -93,11 +93,11 @@ public class RandomMovement : MonoBehaviour
         {
             RB.AddForce(dir2 * randomLeapStrength, ForceMode.Impulse);
         }
-        if(randomDir <= 3)
+        else if(randomDir <= 3)
         {
             RB.AddForce(dir3 * randomLeapStrength, ForceMode.Impulse);
         }
-        if(randomDir <= 4)
+        else if(randomDir <= 4)
         {
             RB.AddForce(dir4 * randomLeapStrength, ForceMode.Impulse);
         }
@@ -115,11 +115,11 @@ public class RandomMovement : MonoBehaviour
             {
                 RB.AddForce(dir2 * randomLeapStrength);
             }
-            if(randomDir <= 3)
+            else if(randomDir <= 3)
             {
                 RB.AddForce(dir3 * randomLeapStrength);
             }
-            if(randomDir <= 4)
+            else if(randomDir <= 4)
             {
                 RB.AddForce(dir4 * randomLeapStrength);
             }

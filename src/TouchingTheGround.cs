@@ -4,6 +4,7 @@ public class TouchingTheGround : MonoBehaviour
 {
     public bool Touching;
     void OnCollisionEnter(Collision other) {
+        if (!other.gameObject.CompareTag("Ground")) return;
         Events.TouchingGround.Invoke();
         Touching = true;
         print(Touching);
@@ -18,7 +19,8 @@ public class TouchingTheGround : MonoBehaviour
     }
 
     void OnCollisionStay(Collision other) {
-        Events.NotTouchingGround.Invoke();
+        if (!other.gameObject.CompareTag("Ground")) return;
+        Events.TouchingGround.Invoke();
         Touching = true;
         print(Touching);
     }

@@ -121,7 +121,7 @@ public class WASDPlayerController : MonoBehaviour
     }
     void CheckSlide()
     {
-        if (Input.GetKey(profile.slideKey) && profile.onlySlideWhenRunning && running && !crouching)
+        if (Input.GetKey(profile.slideKey) && (!profile.onlySlideWhenRunning || running) && !crouching)
         {
             sliding = true;
             ChangeHeight(slideCameraOffset, slideHeight);

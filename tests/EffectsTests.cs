@@ -64,6 +64,17 @@ public class EffectsTests : GameTest
         Assert.Same(rained, raining.RainingShaderList[0].GetTexture(raining.BaseTextureRef));
         Assert.True(wacky.LandShader.GetFloat("Vector1_626088B9") >= 1);
         Assert.InRange(wacky.GlobalPPV.weight, 0.01f, wacky.PPVLimit);
+
+        // Any texture of the list can come next, the last one too.
+        HashSet<Texture> melts = new HashSet<Texture>(), rains = new HashSet<Texture>();
+        for (int i = 0; i < 50; i++)
+        {
+            Events.ChangeFx.Invoke();
+            melts.Add(melting.MeltingShaderList[0].GetTexture(melting.TransitionTextureRef));
+            rains.Add(raining.RainingShaderList[0].GetTexture(raining.TransitionTextureRef));
+        }
+        Assert.Contains(melting.TextureList.Last(), melts);
+        Assert.Contains(raining.TextureList.Last(), rains);
     }
 
     [Fact]

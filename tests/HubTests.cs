@@ -25,6 +25,17 @@ public class HubTests : GameTest
     }
 
     [Fact]
+    public void OutroAsksToLeaveOnce()
+    {
+        int leaves = 0;
+        Events.Leave.AddListener(() => leaves++);
+        Open(0);
+        Events.WeLeavin.Invoke();
+        Engine.Frames(200);
+        Assert.Equal(1, leaves);
+    }
+
+    [Fact]
     public void HubAnimatesAndTheGolemPullsWhenThePlayerComes()
     {
         Engine.LoadScene(0);

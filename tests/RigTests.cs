@@ -66,6 +66,21 @@ public class RigTests : GameTest
     }
 
     [Fact]
+    public void BothRigsSlideAtAWalkWhenTheProfileAllowsIt()
+    {
+        Open(0);
+        Transform mouse = Find<PlayerController>().transform;
+        Find<PlayerController>().profile.onlySlideWhenRunning = false;
+        Play.Run("hold W+LeftControl 25");
+        Assert.InRange(mouse.position.z, 2.5f, 3.5f);
+        Play.Run("wasd");
+        Open(1);
+        Transform wasd = Find<WASDPlayerController>().transform;
+        Play.Run("hold W+LeftControl 25");
+        Assert.InRange(wasd.position.z, 2.5f, 3.5f);
+    }
+
+    [Fact]
     public void StandingUpWaitsForRoomUnderACeiling()
     {
         Open(0);
