@@ -56,9 +56,9 @@ public class PowerupController : MonoBehaviour {
     }
     void RestartThePowerup()
     {
-        foreach (GameObject children in MyChildren)
+        foreach (GameObject child in MyChildren)
         {
-            children.SetActive(false);
+            child.SetActive(false);
         }
         BC.enabled = false;
         RespawnParticle.SetActive(false); 
@@ -71,9 +71,9 @@ public class PowerupController : MonoBehaviour {
         ChangeFaces();
         transform.localScale = new Vector3(0,0,0);
         yield return new WaitForSeconds(0.1f);
-        foreach (GameObject children in MyChildren)
+        foreach (GameObject child in MyChildren)
         {
-            children.SetActive(true);
+            child.SetActive(true);
         }
         yield return new WaitForSeconds(0.3f);
         ScaleUp = true;

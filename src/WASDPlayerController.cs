@@ -197,18 +197,18 @@ public class WASDPlayerController : MonoBehaviour
         newPos = localDiff;
 
         // keep the head at its old position while the body moves
-        var p = _head.transform.position;
+        var pos = _head.transform.position;
         transform.position = new Vector3(transform.position.x, transform.position.y + diff, transform.position.z);
-        _head.transform.position = p;
+        _head.transform.position = pos;
 
         capsuleCollider.height = colliderHeight;
 
-        float tweenDist = Mathf.Abs(localDiff.y) / (maxTweenDistance / maxTweenTime);
+        float timeCalc = Mathf.Abs(localDiff.y) / (maxTweenDistance / maxTweenTime);
         
         if (prevCrouchTween != null)
         {
             LeanTween.cancel(prevCrouchTween.id);
         }
-        prevCrouchTween = LeanTween.moveLocalY(_head.gameObject, localDiff.y, tweenDist).setEase(tweenType);
+        prevCrouchTween = LeanTween.moveLocalY(_head.gameObject, localDiff.y, timeCalc).setEase(tweenType);
     }
 }
