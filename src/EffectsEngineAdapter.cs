@@ -123,8 +123,7 @@ public class EffectsEngineAdapter : MonoBehaviour
         RandomEffectFloat = 0;
         RandomEffectString = PitchParamID;
         RandomTimeScale = UnityEngine.Random.Range(10, 12);
-        int tmpRand = UnityEngine.Random.Range(0, CurveList.Count - 1);
-        RandomEffectCurve = CurveList[tmpRand].EffectCurve;
+        RandomEffectCurve = CurveList[UnityEngine.Random.Range(0, CurveList.Count - 1)].EffectCurve;
         RandomEffectBool = true;
     }
 
@@ -133,8 +132,7 @@ public class EffectsEngineAdapter : MonoBehaviour
         RandomEffectFloat = 0;
         RandomEffectString = EffectID;
         RandomTimeScale = UnityEngine.Random.Range(10, 12);
-        int tmpRand = UnityEngine.Random.Range(0, CurveList.Count - 1);
-        RandomEffectCurve = CurveList[tmpRand].EffectCurve;
+        RandomEffectCurve = CurveList[UnityEngine.Random.Range(0, CurveList.Count - 1)].EffectCurve;
         RandomEffectBool = true;
     }
 
@@ -142,8 +140,7 @@ public class EffectsEngineAdapter : MonoBehaviour
     IEnumerator TriggerWaitForRandomEffect()
     {
         float randomWaitTime = UnityEngine.Random.Range(30, 35);
-        int t = UnityEngine.Random.Range(0, 5);
-        RandCall = t;
+        RandCall = UnityEngine.Random.Range(0, 5);
         yield return new WaitForSeconds(randomWaitTime);
         if (RandCall == 0)
         {
@@ -252,7 +249,7 @@ public class EffectsEngineAdapter : MonoBehaviour
             RandomEffectFloat += Time.deltaTime / RandomTimeScale;
             EffectsEngineEmitter.SetParameter(RandomEffectString, RandomEffectCurve.Evaluate(RandomEffectFloat));
 
-            if (RandomEffectFloat >= 1*Volume)
+            if (RandomEffectFloat >= Volume)
             {
                 RandomEffectBool = false;
             }

@@ -153,7 +153,7 @@ public class PlayerController : MonoBehaviour {
     }
 
     void CheckHeadBob() {
-        doHeadBob = moveDir != Vector3.zero && rb.velocity.magnitude > profile.minVelToDoHeadBob && profile.useHeadBob ? true : false;
+        doHeadBob = moveDir != Vector3.zero && rb.velocity.magnitude > profile.minVelToDoHeadBob && profile.useHeadBob;
     }
 
     void ChangeHeight(Vector3 camHeight, float colliderHeight) {
