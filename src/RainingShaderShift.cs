@@ -14,7 +14,6 @@ public class RainingShaderShift : MonoBehaviour
     public List<Texture> NewTextureRef = new List<Texture>();
     public float TimeRef;
     public float TimeScale = 0.5f;
-    int RandTextureIndex;
     public bool ChangeTexture;
     private void Start()
     {
